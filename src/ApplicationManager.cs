@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ApplicationManager : MonoBehaviour {
+	
+	public void Quit () {
+		Application.Quit ();
+	}
+}
