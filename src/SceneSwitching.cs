@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
-using Stores;
 
 /// <summary>
 /// Button handlers for menus and levels. The scene numbers are build indices: 11 is how to play, 12
