@@ -2,7 +2,6 @@
 // no store. It answers unpaid: every purchase is declined, unless a test's own call to
 // StandInStore.ApproveNextPurchase lets the next one through.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -75,15 +74,8 @@ namespace UnityEngine.Purchasing
         public const string Name = "GooglePlay";
     }
 
-    // Store-specific product identifiers, by store name.
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
-    {
-        readonly Dictionary<string, string> byStore = new Dictionary<string, string>();
-
-        public void Add(string id, string store) => byStore[store] = id;
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() => byStore.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
+    // Store-specific product identifiers, each with its store's name.
+    public class IDs : Dictionary<string, string> { }
 
     public class StandardPurchasingModule
     {

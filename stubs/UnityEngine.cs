@@ -186,7 +186,6 @@ namespace UnityEngine
             GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
             copy.SetActive(original.activeSelf);
             foreach (Component c in original.components.ToArray()) copy.Add(c.Clone());
-            if (original.transform is RectTransform rect) ((RectTransform)copy.transform).sizeDelta = rect.sizeDelta;
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localRotation = original.transform.localRotation;
             foreach (Transform child in original.transform.children.ToArray())

@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static Scene;
 
 // The engine's state is static, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,8 +21,6 @@ public abstract class GameTest
         Time.timeScale = 1;
         Input.axes.Clear();
     }
-
-    protected static void Frames(int count) => Scene.Frames(count);
 
     protected static GameObject Field(object script, string name) => (GameObject)script.GetType().GetField(name).GetValue(script);
 

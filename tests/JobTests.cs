@@ -7,6 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 // One test for each job of the game, then the rules those jobs rest on.
 public class JobTests : GameTest
