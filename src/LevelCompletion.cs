@@ -142,5 +142,7 @@ public class LevelCompletion : MonoBehaviour
         menuButton.SetActive(true);
 
         PlayerPrefs.SetInt("Game Complete", 11);
+
+        PlayerPrefs.Save();
     }
 }

@@ -57,8 +57,8 @@ public class PlatformManager : MonoBehaviour {
 
             transform.parent = newPlatform.transform;
 
-            Instantiate(enemySpawns, newPlatform.transform, false);
-            enemy.transform.position = enemyPosition;
+            enemySpawns = Instantiate(enemySpawns, newPlatform.transform, false) as GameObject;
+            enemySpawns.transform.localPosition = enemyPosition;
 
             currentPlatformPos = newPlatformPos;
         }
@@ -72,8 +72,8 @@ public class PlatformManager : MonoBehaviour {
 
             transform.parent = newPlatform.transform;
 
-            Instantiate(keys, newPlatform.transform, false);
-            pickUps.transform.position = pickUpPosition;
+            keys = Instantiate(keys, newPlatform.transform, false) as GameObject;
+            keys.transform.localPosition = pickUpPosition;
         }
 
         totalPlatKeys++;

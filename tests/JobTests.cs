@@ -390,7 +390,13 @@ public class JobTests : GameTest
             Assert.Equal(67f * (i + 1), platforms[i].transform.position.z, 3);
             Assert.Equal(i + 2, Program.Children(platforms[i], "Enemy").Length);
             Assert.Equal(i + 2, Program.Children(platforms[i], "CubeKey").Length);
+            foreach (GameObject spawned in Program.Children(platforms[i], "Enemy").Concat(Program.Children(platforms[i], "CubeKey")))
+            {
+                Assert.Equal(-2.2f, spawned.transform.localPosition.y, 3);
+            }
         }
+        Assert.Equal(Vector3.zero, Program.endless.platformManager.enemies[0].transform.position);
+        Assert.Equal(Vector3.zero, Program.endless.platformManager.pickUps.transform.position);
 
         for (int i = 0; i < 2; i++)
         {
