@@ -44,7 +44,7 @@ public class PlatformManager : MonoBehaviour {
     {
         newPlatformPos = currentPlatformPos + new Vector3(0, -20, 67);
 
-        GameObject newPlatform = Instantiate (platform, newPlatformPos, Quaternion.Euler(0, -90, 0)) as GameObject;
+        GameObject newPlatform = Instantiate (platform, newPlatformPos, Quaternion.Euler(0, -90, 0));
 
         for (int j = 1; j <= platformDifficulty; j++)
         {
@@ -53,11 +53,9 @@ public class PlatformManager : MonoBehaviour {
 
             Vector3 enemyPosition = new Vector3(Random.Range(-17f, 40f), -2.2f, Random.Range(-6f, 1f));
 
-            GameObject enemySpawns = enemy;
-
             transform.parent = newPlatform.transform;
 
-            enemySpawns = Instantiate(enemySpawns, newPlatform.transform, false) as GameObject;
+            GameObject enemySpawns = Instantiate(enemy, newPlatform.transform, false);
             enemySpawns.transform.localPosition = enemyPosition;
 
             currentPlatformPos = newPlatformPos;
@@ -68,11 +66,9 @@ public class PlatformManager : MonoBehaviour {
 
             Vector3 pickUpPosition = new Vector3(Random.Range(-17f, 40f), -2.2f, Random.Range(-6f, 1f));
 
-            GameObject keys = pickUps;
-
             transform.parent = newPlatform.transform;
 
-            keys = Instantiate(keys, newPlatform.transform, false) as GameObject;
+            GameObject keys = Instantiate(pickUps, newPlatform.transform, false);
             keys.transform.localPosition = pickUpPosition;
         }
 

@@ -160,25 +160,25 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).keep = true;
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject copy = Copy((GameObject)original);
+            GameObject copy = Copy(original as GameObject);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return copy;
+            return copy as T;
         }
 
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
-            Transform from = ((GameObject)original).transform;
-            GameObject copy = Copy((GameObject)original);
+            Transform from = (original as GameObject).transform;
+            GameObject copy = Copy(original as GameObject);
             if (worldPositionStays)
             {
                 copy.transform.position = from.position;
                 copy.transform.rotation = from.rotation;
             }
             copy.transform.SetParent(parent, worldPositionStays);
-            return copy;
+            return copy as T;
         }
 
         static GameObject Copy(GameObject original)
