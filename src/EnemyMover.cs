@@ -5,12 +5,12 @@ public class EnemyMover : MonoBehaviour {
 	public int speed;
 
 	private Rigidbody rb;
-	private bool moveCount;
+	private bool moveNegative;
 
 	void Start () 
 	{
 		rb = GetComponent<Rigidbody> ();
-		moveCount = true;
+		moveNegative = true;
 	}
 
 	void Update()
@@ -28,13 +28,13 @@ public class EnemyMover : MonoBehaviour {
 		}
 		// True pushes toward negative X. Hitting the Wall Left trigger sets it true and Wall Right
 		// sets it false, so the enemy patrols between the walls.
-		if (moveCount == true) 
+		if (moveNegative == true) 
 		{
 			Vector3 movement = new Vector3 (-speed, 0.0f, 0.0f);
 			rb.AddForce (movement);
 		}
 
-		if (moveCount == false) 
+		if (moveNegative == false) 
 		{
 			Vector3 movement = new Vector3 (speed, 0.0f, 0.0f);
 			rb.AddForce (movement);
@@ -45,12 +45,12 @@ public class EnemyMover : MonoBehaviour {
 	{
 		if (other.CompareTag ("Wall Left")) 
 		{
-			moveCount = true;
+			moveNegative = true;
 		}
 
 		if (other.CompareTag ("Wall Right")) 
 		{
-			moveCount = false;
+			moveNegative = false;
 		}
 	}
 }

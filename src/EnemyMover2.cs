@@ -5,12 +5,12 @@ public class EnemyMover2 : MonoBehaviour {
 	public int speed;
 
 	private Rigidbody rb;
-	private bool moveCount;
+	private bool moveNegative;
 
 	void Start () 
 	{
 		rb = GetComponent<Rigidbody> ();
-		moveCount = true;
+		moveNegative = true;
 	}
 	
 	void Update()
@@ -27,13 +27,13 @@ public class EnemyMover2 : MonoBehaviour {
 		}
 		// This is the same patrol as EnemyMover, but along Z. True pushes toward negative Z until
 		// a Wall Right trigger flips it.
-		if (moveCount == true) 
+		if (moveNegative == true) 
 		{
 			Vector3 movement = new Vector3 (0.0f, 0.0f, -speed);
 			rb.AddForce (movement);
 		}
 
-		if (moveCount == false) 
+		if (moveNegative == false) 
 		{
 			Vector3 movement = new Vector3 (0.0f, 0.0f, speed);
 			rb.AddForce (movement);
@@ -44,12 +44,12 @@ public class EnemyMover2 : MonoBehaviour {
 	{
 		if (other.CompareTag ("Wall Left")) 
 		{
-			moveCount = true;
+			moveNegative = true;
 		}
 
 		if (other.CompareTag ("Wall Right")) 
 		{
-			moveCount = false;
+			moveNegative = false;
 		}
 	}
 }
